@@ -30,12 +30,10 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            GameObject source = (original as Component).gameObject;
             GameObject clone = Loop.Clone(source, null);
             Loop.Sync();
-            if (original is Component c)
-                return (T)(Object)clone.components[source.components.IndexOf(c)];
-            return (T)(Object)clone;
+            return (T)(Object)clone.components[source.components.IndexOf(original as Component)];
         }
 
         public static void Destroy(Object o)
