@@ -37,13 +37,12 @@ public static class Scenes
         return label;
     }
 
-    static BoxCollider Box(GameObject go, Vector3 position, Vector3 size, bool trigger)
+    static void Box(GameObject go, Vector3 position, Vector3 size, bool trigger)
     {
         go.transform.position = position;
         var box = go.AddComponent<BoxCollider> ();
         box.size = size;
         box.isTrigger = trigger;
-        return box;
     }
 
     static AudioClip[] Clips(string name)
@@ -60,7 +59,6 @@ public static class Scenes
         var camera = Add<Camera> ("Camera");
         camera.gameObject.tag = "MainCamera";
         camera.transform.position = new Vector3 (0, 50, 0);
-        camera.transform.eulerAngles = new Vector3 (90, 0, 0);
         camera.gameObject.AddComponent<SettingCamera> ();
         camera.gameObject.AddComponent<Manager_Camera> ();
 

@@ -197,8 +197,8 @@ namespace UnityEngine
         static void Notify(BoxCollider a, BoxCollider b, string message)
         {
             bool collision = message == "OnCollisionEnter";
-            a.gameObject.SendMessage(message, collision ? new Collision { gameObject = b.gameObject, collider = b } : b);
-            b.gameObject.SendMessage(message, collision ? new Collision { gameObject = a.gameObject, collider = a } : a);
+            a.gameObject.SendMessage(message, collision ? new Collision { gameObject = b.gameObject } : b);
+            b.gameObject.SendMessage(message, collision ? new Collision { gameObject = a.gameObject } : a);
         }
 
         /// <summary>

@@ -166,13 +166,8 @@ namespace UnityEngine
 
         public Transform parent { get; private set; }
 
-        public Vector3 forward
-        {
-            get {
-                double x = eulerAngles.x * Math.PI / 180, y = eulerAngles.y * Math.PI / 180;
-                return new Vector3((float)(Math.Cos(x) * Math.Sin(y)), (float)-Math.Sin(x), (float)(Math.Cos(x) * Math.Cos(y)));
-            }
-        }
+        // The facing on the ground, from the turn about y.
+        public Vector3 forward => new Vector3((float)Math.Sin(eulerAngles.y * Math.PI / 180), 0, (float)Math.Cos(eulerAngles.y * Math.PI / 180));
 
         public void Rotate(Vector3 eulers) => eulerAngles += eulers;
 
@@ -374,7 +369,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public static class Physics
