@@ -12,8 +12,8 @@ public class SettingCamera : MonoBehaviour {
 
 
         Camera camera = GetComponent<Camera>();
-        // When the screen aspect differs from this by 0.01 or more, the viewport height is scaled
-        // to keep the target aspect, centred vertically.
+        // When the screen aspect differs from this by 0.01 or more, the viewport height (or, on a
+        // wider screen, its width) is scaled to keep the target aspect, centred.
         float TargetAspect = 1.7786666f;
 
         float ScreenAspect = WIDTH / HEIGHT;
@@ -27,10 +27,10 @@ public class SettingCamera : MonoBehaviour {
         float ScaleGroup = ScreenAspect / TargetAspect;
 
         Rect Temp = camera.rect;
-        Temp.width = 1;
-        Temp.height = ScaleGroup;
-        Temp.x = 0;
-        Temp.y = (1 - ScaleGroup) / 2;
+        Temp.width = Mathf.Min(1, 1 / ScaleGroup);
+        Temp.height = Mathf.Min(1, ScaleGroup);
+        Temp.x = (1 - Temp.width) / 2;
+        Temp.y = (1 - Temp.height) / 2;
 
         camera.rect = Temp;
     }

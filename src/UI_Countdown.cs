@@ -22,6 +22,7 @@ public class UI_Countdown : MonoBehaviour {
         // Starts zoomed out at 26; Update then shrinks it by about one unit per second for 2
         // seconds.
         Camera.main.orthographicSize = 26;
+        CameraZoomTime = 2f;
         // The tutorial runs only while its PlayerPrefs key is absent.
         if (PlayerPrefs.HasKey(Global_Settings.Global_Tutorial))
         {

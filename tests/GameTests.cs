@@ -367,8 +367,12 @@ public class GameTests
     }
 
     [Fact]
-    public void AFourByThreeScreenGetsALetterboxedViewportAndTheTargetAspectIsLeftAlone()
+    public void AFourByThreeOrWideScreenGetsABoxedViewportAndTheTargetAspectIsLeftAlone()
     {
+        Screen.width = 2340;
+        Screen.height = 1080;
+        Menu ();
+        Rect wide = Camera.main.rect;
         Screen.width = 1024;
         Screen.height = 768;
         Menu ();
@@ -377,6 +381,9 @@ public class GameTests
         Screen.height = 750;
         Assert.Equal (0.75f, rect.height, 0.001f);
         Assert.Equal (0.125f, rect.y, 0.001f);
+        Assert.Equal ((1, 0), (wide.height, wide.y));
+        Assert.Equal (0.821f, wide.width, 0.001f);
+        Assert.Equal (0.0895f, wide.x, 0.001f);
         Menu ();
         Assert.Equal (1, Camera.main.rect.height);
     }
