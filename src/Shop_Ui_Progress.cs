@@ -60,7 +60,7 @@ public class Shop_Ui_Progress : MonoBehaviour
         // rest 500.
         for(int i=1;i<mListCars.Length;i++)
         {
-            Text mTextTemp=(Text)Instantiate(sTextPack);
+            Text mTextTemp=Instantiate(sTextPack);
             mTextTemp.name= mListCars[i].GetComponent<Item_Name>().Name;
             // Ids are array positions, so CarGroupList order decides which PlayerPrefs item key
             // each pack uses.
