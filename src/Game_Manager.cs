@@ -4,7 +4,8 @@ using UnityEngine.UI;
 using UnityEngine.SocialPlatforms.Impl;
 
 /// <summary>
-/// Game manage. /// </summary>
+/// Game manager.
+/// </summary>
 public class Game_Manager : MonoBehaviour
 {
 
