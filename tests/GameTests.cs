@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job through the scenes as start/Scenes.cs sets them up and Loop runs them, then the rules
-/// the jobs rest on.
+/// Each feature of the game through the scenes as start/Scenes.cs sets them up and Loop runs them,
+/// then the rules the features rest on.
 /// </summary>
 public class GameTests
 {
